@@ -1,0 +1,7 @@
+namespace Touhou_Doujin_Reader.Model.DataAccess
+{
+    class ConfigManager
+    {
+
+    }
+}
