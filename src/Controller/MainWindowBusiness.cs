@@ -20,7 +20,7 @@ namespace Touhou_Doujin_Reader.Controller
         /// Config file sits in the current working directory, so it follows wherever the process
         /// was started from, not the executable's folder.
         /// </summary>
-        private readonly string FICHIER_SAUVEGARDE = Directory.GetCurrentDirectory() + "\\" + "conf.xml";
+        private readonly string FICHIER_SAUVEGARDE = Path.Combine(Directory.GetCurrentDirectory(), "conf.xml");
 
         public MainWindowBusiness()
         {
@@ -91,7 +91,7 @@ namespace Touhou_Doujin_Reader.Controller
         {
             // Overwrites the cache each time; it later feeds offline mode and every keystroke of
             // the filter box.
-            using (StreamWriter writer = new StreamWriter(Environment.CurrentDirectory + "\\savedlist.dat", false))
+            using (StreamWriter writer = new StreamWriter(Path.Combine(Environment.CurrentDirectory, "savedlist.dat"), false))
             {
                 string newLine = "";
 
@@ -107,7 +107,7 @@ namespace Touhou_Doujin_Reader.Controller
 
         public void RetrieveDoujinsListOffline(ListBox list)
         {
-            using (StreamReader reader = new StreamReader(Environment.CurrentDirectory + "\\savedlist.dat"))
+            using (StreamReader reader = new StreamReader(Path.Combine(Environment.CurrentDirectory, "savedlist.dat")))
             {
                 string line = "";
 
@@ -163,7 +163,7 @@ namespace Touhou_Doujin_Reader.Controller
         /// <param name="objectCollection"></param>
         internal void RetrieveDoujinsLocally(ListBox.ObjectCollection objectCollection)
         {
-            string path = Environment.CurrentDirectory + "\\locallist.dat";
+            string path = Path.Combine(Environment.CurrentDirectory, "locallist.dat");
 
             using (StreamWriter writer = new StreamWriter(path))
             {
@@ -281,7 +281,8 @@ namespace Touhou_Doujin_Reader.Controller
         /// <param name="path"></param>
         public void SaveNewPath(string path)
         {
-            this.Configuration.DoujinPath = path;
+            // Kept with a trailing separator, as file names are appended to it.
+            this.Configuration.DoujinPath = path.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             SavePath();
         }
 
@@ -323,7 +324,7 @@ namespace Touhou_Doujin_Reader.Controller
                 Configuration = new ConfigData();
                 // Default folder ends with a separator; other code builds paths by plain
                 // concatenation with DoujinPath.
-                Configuration.DoujinPath = Directory.GetCurrentDirectory() + "\\Touhou Doujins\\";
+                Configuration.DoujinPath = Path.Combine(Directory.GetCurrentDirectory(), "Touhou Doujins") + Path.DirectorySeparatorChar;
                 
                 if(!Directory.Exists(Configuration.DoujinPath))
                 {
