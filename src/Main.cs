@@ -305,6 +305,21 @@ namespace Touhou_Doujin_Reader
         /// <param name="e"></param>
         void Main_DragDrop(object sender, DragEventArgs e)
         {
+            string file = ((string[])e.Data.GetData(DataFormats.FileDrop))[0];
+            DownloadData data = new DownloadData(DoujinNameConverter.GetInstance().ConvertFileToDoujinName(Path.GetFileName(file)), file);
+
+            DownloadCompleted(this, new AsyncCompletedEventArgs(null, false, data));
+        }
+
+        /// <summary>
+        /// Accepts a drop of doujin archives (.zip files) only.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        void Main_DragEnter(object sender, DragEventArgs e)
+        {
+            string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
+            e.Effect = files != null && Array.TrueForAll(files, f => f.EndsWith(".zip")) ? DragDropEffects.Copy : DragDropEffects.None;
         }
 
         void ChangeFolderButton_Click(object sender, EventArgs e)
@@ -504,6 +519,7 @@ namespace Touhou_Doujin_Reader
             this.Text = "Touhou Doujin Reader";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Main_FormClosing);
             this.DragDrop += new System.Windows.Forms.DragEventHandler(this.Main_DragDrop);
+            this.DragEnter += new System.Windows.Forms.DragEventHandler(this.Main_DragEnter);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

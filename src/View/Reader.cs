@@ -11,6 +11,8 @@ namespace Touhou_Doujin_Reader.View
         private Reader()
         {
             this.InitializeComponent();
+            // The form sees the keys before the focused control does.
+            this.KeyPreview = true;
             this.KeyPress += new KeyPressEventHandler(this.Reader_KeyPress);
         }
         /// <summary>
