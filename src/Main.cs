@@ -123,9 +123,9 @@ namespace Touhou_Doujin_Reader
                 {
                     try
                     {
-                        // In offline mode the Internet choice falls back to the locally downloaded
-                        // archives, not savedlist.dat.
-                        Business.RetrieveDoujinsLocally(DoujinList.Items);
+                        // In offline mode the Internet choice shows the last online list, from
+                        // savedlist.dat.
+                        Business.RetrieveDoujinsListOffline(DoujinList);
                     }
                     catch (Exception ex)
                     {

@@ -1,7 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Touhou_Doujin_Reader.Controller;
 using Touhou_Doujin_Reader.View;
 using Xunit;
 
@@ -22,7 +24,7 @@ namespace Touhou_Doujin_Reader.Tests
         }
 
         [Fact]
-        public void MainListsTheSiteOpensADroppedArchiveAndSavesTheFolderOnClose()
+        public void MainListsTheSiteKeepsItOfflineOpensADroppedArchiveAndSavesTheFolderOnClose()
         {
             using (var space = new Workspace())
             {
@@ -36,6 +38,10 @@ namespace Touhou_Doujin_Reader.Tests
                     Assert.Equal(new[] { "Night Parade" }, Field<ListBox>(main, "DoujinList").Items.Cast<string>());
                     Assert.Equal("Internet doujins", Field<ComboBox>(main, "InternetLocalChoice").Text);
                     Assert.True(Field<Button>(main, "DownloadButton").Enabled);
+
+                    Field<MainWindowBusiness>(main, "Business").offlineMode = true;
+                    typeof(Main).GetMethod("UpdateButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, EventArgs.Empty });
+                    Assert.Equal(new[] { "Night Parade" }, Field<ListBox>(main, "DoujinList").Items.Cast<string>());
 
                     Assert.Equal(DragDropEffects.None, Drop(main, "Main_DragEnter", Path.Combine(site, "notes.txt")).Effect);
                     Assert.Equal(DragDropEffects.Copy, Drop(main, "Main_DragEnter", dropped).Effect);
