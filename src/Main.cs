@@ -170,6 +170,7 @@ namespace Touhou_Doujin_Reader
                 // Calls the completion handler directly, passing the data as UserState exactly as
                 // a finished download would.
                 DownloadCompleted(this, new AsyncCompletedEventArgs(null, false, data));
+                DLClient.Dispose();
                 return;
             }
 
@@ -179,6 +180,7 @@ namespace Touhou_Doujin_Reader
             if (Business.offlineMode == true)
             {
                 MessageBox.Show("No doujin can be downloaded in offline mode. Please select a doujin that you have already downloaded.");
+                DLClient.Dispose();
                 return;
             }
 
