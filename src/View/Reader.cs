@@ -32,7 +32,9 @@ namespace Touhou_Doujin_Reader.View
         {
             // GoToPreviousPage returns the image file path of the page to show, and PageNumber is
             // read only after it has moved.
+            var previous = this.PicturePage.Image;
             this.PicturePage.Image = System.Drawing.Image.FromFile(this.BusinessLayer.GoToPreviousPage());
+            previous.Dispose();
             this.NumberPages.Text = (this.BusinessLayer.PageNumber + 1).ToString();
 
             // Resets the scroll to the top so each new page opens at its start.
@@ -42,7 +44,9 @@ namespace Touhou_Doujin_Reader.View
 
         private void FwdButton_Click(object sender, EventArgs e)
         {
+            var previous = this.PicturePage.Image;
             this.PicturePage.Image = System.Drawing.Image.FromFile(this.BusinessLayer.GoToNextPage());
+            previous.Dispose();
             this.NumberPages.Text = (this.BusinessLayer.PageNumber + 1).ToString();
 
             this.PicturePage.VerticalScroll.Value = 0;
@@ -75,7 +79,10 @@ namespace Touhou_Doujin_Reader.View
                 this.NumberPages.Text = (this.BusinessLayer.PageNumber + 1).ToString();
                 return;
             }       
+            var previous = this.PicturePage.Image;
             this.PicturePage.Image = System.Drawing.Image.FromFile(this.BusinessLayer.GoToPage(page));
+            // No image yet when the constructor writes the first page number.
+            previous?.Dispose();
             // Changing NumberPages.Text raises this handler again with the page it just wrote.
             this.NumberPages.Text = (this.BusinessLayer.PageNumber + 1).ToString();
 
