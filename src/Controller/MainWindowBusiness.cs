@@ -219,11 +219,11 @@ namespace Touhou_Doujin_Reader.Controller
         private bool isAValidDoujinFile(String file)
         {
             // Unescaped regex patterns match anywhere in the name, so "a.jpg.txt" is accepted too.
-            if (Regex.IsMatch(file, ".jpg") == true)
+            if (Regex.IsMatch(file, ".jpg", RegexOptions.IgnoreCase) == true)
             {
                 return true;
             }
-            else if (Regex.IsMatch(file, ".png") == true)
+            else if (Regex.IsMatch(file, ".png", RegexOptions.IgnoreCase) == true)
             {
                 return true;
             }
