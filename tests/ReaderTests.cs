@@ -64,7 +64,7 @@ namespace Touhou_Doujin_Reader.Tests
         }
 
         [Fact]
-        public void TypedPageNumbersJumpClampOrPutTheCurrentPageBack()
+        public void TypedPageNumbersJumpClampOrPutTheCurrentPageBackAndKeysTurnPagesOverAButton()
         {
             using (var space = new Workspace())
             {
@@ -80,6 +80,11 @@ namespace Touhou_Doujin_Reader.Tests
                     Assert.Equal("", number.Text);
                     number.Text = "two";
                     Assert.Equal("3", number.Text);
+
+                    var button = (Button)typeof(Reader).GetField("BackButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(reader);
+                    var key = Message.Create(button.Handle, 0x0102, (IntPtr)'%', IntPtr.Zero);
+                    typeof(Control).GetMethod("ProcessKeyMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { key });
+                    Assert.Equal("2", number.Text);
                 }
             }
         }
