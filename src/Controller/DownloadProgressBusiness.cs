@@ -31,8 +31,7 @@ namespace Touhou_Doujin_Reader.Controller
         /// </summary>
         public DownloadProgressBusiness(String doujinName, WebClient client, String path)
         {
-            var converter = DoujinNameConverter.GetInstance();
-            var output = path + "/" + converter.ConvertDoujinToFileName(doujinName);
+            var output = path + "/" + DoujinNameConverter.GetInstance().ConvertDoujinToFileName(doujinName);
             this.DoujinData = new DownloadData(doujinName, output);
             this.DLClient = client;
         }
@@ -44,9 +43,9 @@ namespace Touhou_Doujin_Reader.Controller
         public void GetDoujin()
         {
             var fileName = DoujinNameConverter.GetInstance().ConvertDoujinToFileName(this.DoujinData.DoujinName);
-            var configOutput = ConfigurationManager.AppSettings["WebsiteLocation"] + fileName;
+            var url = ConfigurationManager.AppSettings["WebsiteLocation"] + fileName;
 
-            HtmlConnection.GetInstance().GetFileAsync(this.DLClient, configOutput, this.DoujinData);
+            HtmlConnection.GetInstance().GetFileAsync(this.DLClient, url, this.DoujinData);
         }
     }
 }
