@@ -153,9 +153,6 @@ namespace Touhou_Doujin_Reader
                 return;
             }
 
-            //There's no issue with loading the same  File again, as we check if it's there already.
-            DLClient = new WebClient();
-
             // LocalPath is concatenated directly, so it must end with a separator for the path to
             // land inside the folder.
             string filePath = Business.LocalPath + DoujinNameConverter.GetInstance().ConvertDoujinToFileName(DoujinList.SelectedItem.ToString());
@@ -170,7 +167,6 @@ namespace Touhou_Doujin_Reader
                 // Calls the completion handler directly, passing the data as UserState exactly as
                 // a finished download would.
                 DownloadCompleted(this, new AsyncCompletedEventArgs(null, false, data));
-                DLClient.Dispose();
                 return;
             }
 
@@ -180,9 +176,11 @@ namespace Touhou_Doujin_Reader
             if (Business.offlineMode == true)
             {
                 MessageBox.Show("No doujin can be downloaded in offline mode. Please select a doujin that you have already downloaded.");
-                DLClient.Dispose();
                 return;
             }
+
+            //There's no issue with loading the same  File again, as we check if it's there already.
+            DLClient = new WebClient();
 
             //When the download is completed, this part of code is going to be called.
             DLClient.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(DownloadCompleted);
