@@ -32,9 +32,7 @@ namespace Touhou_Doujin_Reader.View
         {
             // GoToPreviousPage returns the image file path of the page to show, and PageNumber is
             // read only after it has moved.
-            var previous = this.PicturePage.Image;
-            this.PicturePage.Image = System.Drawing.Image.FromFile(this.BusinessLayer.GoToPreviousPage());
-            previous.Dispose();
+            this.ShowPage(this.BusinessLayer.GoToPreviousPage());
             this.NumberPages.Text = (this.BusinessLayer.PageNumber + 1).ToString();
 
             // Resets the scroll to the top so each new page opens at its start.
@@ -44,13 +42,22 @@ namespace Touhou_Doujin_Reader.View
 
         private void FwdButton_Click(object sender, EventArgs e)
         {
-            var previous = this.PicturePage.Image;
-            this.PicturePage.Image = System.Drawing.Image.FromFile(this.BusinessLayer.GoToNextPage());
-            previous.Dispose();
+            this.ShowPage(this.BusinessLayer.GoToNextPage());
             this.NumberPages.Text = (this.BusinessLayer.PageNumber + 1).ToString();
 
             this.PicturePage.VerticalScroll.Value = 0;
             this.PicturePage.VerticalScroll.Value = 0;
+        }
+
+        /// <summary>
+        /// Shows the page image file and disposes the image it replaces.
+        /// </summary>
+        private void ShowPage(string file)
+        {
+            var previous = this.PicturePage.Image;
+            this.PicturePage.Image = System.Drawing.Image.FromFile(file);
+            // No image yet when the constructor writes the first page number.
+            previous?.Dispose();
         }
 
         protected override void OnResize(EventArgs e)
@@ -79,10 +86,7 @@ namespace Touhou_Doujin_Reader.View
                 this.NumberPages.Text = (this.BusinessLayer.PageNumber + 1).ToString();
                 return;
             }       
-            var previous = this.PicturePage.Image;
-            this.PicturePage.Image = System.Drawing.Image.FromFile(this.BusinessLayer.GoToPage(page));
-            // No image yet when the constructor writes the first page number.
-            previous?.Dispose();
+            this.ShowPage(this.BusinessLayer.GoToPage(page));
             // Changing NumberPages.Text raises this handler again with the page it just wrote.
             this.NumberPages.Text = (this.BusinessLayer.PageNumber + 1).ToString();
 
